@@ -1,0 +1,56 @@
+using System;
+using System.Collections;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityScript.Lang;
+using Array = UnityScript.Lang.Array;
+
+[Serializable]
+public class LevelOfDetail : MonoBehaviour
+{
+	public int numberOfChildren = 0;
+	public Transform mainCamera = null;
+	public float cameraZ = 0;
+	Array childMeshes = null;
+	Array childTransforms = null;
+	Array childObjects = null;
+	public bool alwaysVisible = false;
+	public virtual void Start()
+	{
+		// Both lists are taken once at start, so children added later are not handled.
+		childMeshes = (Array)gameObject.GetComponentsInChildren(typeof(MeshFilter));
+		childTransforms = (Array)gameObject.GetComponentsInChildren(typeof(Transform));
+	}
+	
+	public virtual void Update()
+	{
+		numberOfChildren = 0;
+		cameraZ = mainCamera.position.z;
+		object mesh;
+		IEnumerator childEnumerator;
+		// Meshes and transforms are paired by index, which holds only when every transform has a
+		// MeshFilter in the same order; the root transform comes first.
+		for (childEnumerator = UnityRuntimeServices.GetEnumerator(childTransforms); childEnumerator.MoveNext(); numberOfChildren++)
+		{
+			Transform go = (Transform)childEnumerator.Current;
+			mesh = childMeshes[numberOfChildren];
+			// Objects tagged to receive shadows are never culled.
+			alwaysVisible = RuntimeServices.UnboxBoolean(UnityRuntimeServices.Invoke(mesh, "CompareTag", new object[] { "receive shadows" }, typeof(MonoBehaviour)));
+			if (!alwaysVisible)
+			{
+				// Hides a child more than 20 units behind the camera on z; children ahead of it or
+				// within 20 stay shown.
+				if (!(cameraZ - go.position.z <= 20))
+				{
+					object hiddenRenderer = UnityRuntimeServices.GetProperty(mesh, "renderer");
+					RuntimeServices.SetProperty(hiddenRenderer, "enabled", false);
+					UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[] { new UnityRuntimeServices.MemberValueTypeChange(mesh, "renderer", hiddenRenderer) });
+					continue;
+				}
+			}
+			object shownRenderer = UnityRuntimeServices.GetProperty(mesh, "renderer");
+			RuntimeServices.SetProperty(shownRenderer, "enabled", true);
+			UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[] { new UnityRuntimeServices.MemberValueTypeChange(mesh, "renderer", shownRenderer) });
+		}
+	}
+}

@@ -1,0 +1,28 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityScript.Lang;
+
+[Serializable]
+public class Shadows : MonoBehaviour
+{
+	public virtual void Start()
+	{
+		// First clears shadows on every child renderer, then re-enables receiving only on tagged
+		// objects; the order matters, since the tag pass would be undone if run first.
+		Component[] renderers = gameObject.GetComponentsInChildren(typeof(Renderer));
+		for (int i = 0; i < renderers.Length; i++)
+		{
+			Renderer r = (Renderer)renderers[i];
+			r.renderer.castShadows = false;
+			r.renderer.receiveShadows = false;
+		}
+		// Searches the whole scene, not only children of this object.
+		GameObject[] tempRecShadow = GameObject.FindGameObjectsWithTag("receive shadows");
+		for (int i = 0; i < tempRecShadow.Length; i++)
+		{
+			GameObject mesh = tempRecShadow[i];
+			mesh.renderer.receiveShadows = true;
+		}
+	}
+}
