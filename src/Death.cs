@@ -73,7 +73,7 @@ public class Death : MonoBehaviour{
 		// method found by reflection.
 		yield return new WaitForSeconds(120);
 		if(restartVersion){
-			Component system = GameObject.Find("_System").GetComponent("System");
+			Component system = GameObject.Find("_System").GetComponent("Systeem");
 			system.GetType().GetMethod("restart").Invoke(system, null);
 		}
 	}
