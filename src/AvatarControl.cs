@@ -41,8 +41,8 @@ public class AvatarControl : MonoBehaviour
             float rotDir = Input.GetAxis("Horizontal");
             string rotAni;
             if(rotDir >= 0)
-                rotAni = "turn left";
-            else rotAni = "turn right";
+                rotAni = "turn right";
+            else rotAni = "turn left";
             // Reads the frame of the turn clip so the body keeps rotating only while the feet
             // turn, frames 21 to 69.
             getFrame(rotAni);

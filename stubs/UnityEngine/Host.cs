@@ -20,8 +20,9 @@ namespace UnityEngine
 		/// <summary>One-shot clips played by AudioSource.PlayClipAtPoint; the host clears it.</summary>
 		public static readonly List<(AudioClip clip, Vector3 position, float volume)> oneShots = new List<(AudioClip, Vector3, float)>();
 		public static bool quit;
+		/// <summary>The scene's objects, in the order they were made.</summary>
+		public static readonly List<GameObject> objects = new List<GameObject>();
 
-		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static readonly List<KeyValuePair<float, GameObject>> destroys = new List<KeyValuePair<float, GameObject>>();
 		internal static readonly HashSet<string> held = new HashSet<string>();
 		internal static string pendingLevel;
