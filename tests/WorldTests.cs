@@ -85,6 +85,7 @@ public class WorldTests
 			return !bird.flying;
 		}));
 		Assert.True(arch > 0.4f);
+		Assert.Contains(GameObject.FindGameObjectsWithTag("spot"), spot => Vector3.Distance(spot.transform.position, bird.transform.position) < 0.001f);
 		Host.Frame();
 		Assert.True(sitting.enabled && !flying.enabled);
 		Assert.True(Play.Until(() => bird.flying));

@@ -39,7 +39,7 @@ namespace UnityEngine
 			public float resumeAt;
 		}
 
-		/// <summary>Empties the scene and the engine's state, as at a new launch.</summary>
+		/// <summary>Empties the scene and the engine's state, stored settings included, so that a test starts afresh.</summary>
 		public static void Reset()
 		{
 			objects.Clear();
