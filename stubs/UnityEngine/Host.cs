@@ -108,11 +108,11 @@ namespace UnityEngine
 				b.started = true;
 				Send(b, "Start");
 			}
-			Broadcast("Update");
+			Broadcast("Update", Behaviours());
 			foreach (Routine r in routines.ToList())
 				if (r.frame < frame && Time.time >= r.resumeAt - 0.0001f && (!objects.Contains(r.owner.gameObject) || !Step(r)))
 					routines.Remove(r);
-			Broadcast("LateUpdate");
+			Broadcast("LateUpdate", Behaviours());
 			foreach (GameObject o in objects.ToList())
 			{
 				if (o.animation != null) o.animation.Advance(Time.deltaTime);
@@ -120,13 +120,13 @@ namespace UnityEngine
 			}
 			foreach (Camera camera in objects.Select(o => o.camera).Where(c => c != null && c.enabled).ToList())
 			{
-				foreach (Behaviour b in camera.gameObject.components.OfType<Behaviour>().ToList()) if (b.enabled && b.started) Send(b, "OnPreRender");
-				foreach (Behaviour b in camera.gameObject.components.OfType<Behaviour>().ToList()) if (b.enabled && b.started) Send(b, "OnPostRender");
+				Broadcast("OnPreRender", camera.gameObject.components.OfType<Behaviour>());
+				Broadcast("OnPostRender", camera.gameObject.components.OfType<Behaviour>());
 			}
 			screen = new List<string>();
 			GUI.color = Color.white;
 			Event.current = events.Count > 0 ? events.Dequeue() : new Event { type = EventType.Repaint };
-			Broadcast("OnGUI");
+			Broadcast("OnGUI", Behaviours());
 			foreach (KeyValuePair<float, GameObject> d in destroys.Where(d => d.Key <= Time.time + 0.0001f).ToList())
 			{
 				destroys.Remove(d);
@@ -137,12 +137,12 @@ namespace UnityEngine
 
 		static IEnumerable<Behaviour> Behaviours()
 		{
-			return objects.ToList().SelectMany(o => o.components.OfType<Behaviour>().ToList());
+			return objects.ToList().SelectMany(o => o.components.OfType<Behaviour>());
 		}
 
-		static void Broadcast(string message)
+		static void Broadcast(string message, IEnumerable<Behaviour> behaviours)
 		{
-			foreach (Behaviour b in Behaviours())
+			foreach (Behaviour b in behaviours.ToList())
 				if (b.enabled && b.started)
 					Send(b, message);
 		}
