@@ -33,7 +33,7 @@ public class AvatarTests
 	public void WalkStylesHaltIdleAndTurnsPlayTheirClips()
 	{
 		Play.Start();
-		Animation clips = Play.Find("Avatar").animation;
+		Animation clips = GameObject.Find("Avatar").animation;
 		Host.Hold("up");
 		Host.Run(1);
 		Assert.Equal("walk normal", Play.Figure.currentWalk);
@@ -52,7 +52,7 @@ public class AvatarTests
 	public void StillAtTheBenchSheSitsTheSongRisesAndUpGetsHerUpAndFadesItOut()
 	{
 		Play.Start();
-		AudioSource song = Play.Find("Avatar").audio;
+		AudioSource song = GameObject.Find("Avatar").audio;
 		Play.Avatar.position = new Vector3(0, 0, 5);
 		Host.Run(2.9f);
 		Assert.Equal(0, Play.Figure.sitting);
@@ -66,7 +66,7 @@ public class AvatarTests
 		Host.Frame();
 		Assert.Equal(-1, Play.Figure.sitting);
 		Assert.True(Play.Until(() => Play.Figure.sitting == 0, 3));
-		Assert.False(Play.Find("Avatar").animation.IsPlaying("get up"));
+		Assert.False(GameObject.Find("Avatar").animation.IsPlaying("get up"));
 		Assert.True(Play.Until(() => !song.isPlaying, 10));
 		Assert.True(song.volume < 0);
 	}
@@ -87,7 +87,7 @@ public class AvatarTests
 	public void LidsBlinkTheJawMovesAndTheEyesGlance()
 	{
 		Play.Start();
-		AvatarFace face = Play.Find("Avatar").GetComponent<AvatarFace>();
+		AvatarFace face = GameObject.Find("Avatar").GetComponent<AvatarFace>();
 		float lid = 0, jaw = 360, eye = 0;
 		for (int i = 0; i < 1200; i++)
 		{
@@ -105,7 +105,7 @@ public class AvatarTests
 	public void TheHeadTurnsTowardTheBenchWhenSheIsReadyAndLookAddsItsOffset()
 	{
 		Play.Start();
-		Transform head = Play.Find("Head").transform;
+		Transform head = GameObject.Find("Head").transform;
 		Quaternion before = head.rotation;
 		Host.Frame();
 		Play.SameRotation(before * Quaternion.Euler(100, 0, 0), head.rotation);
@@ -139,7 +139,7 @@ public class AvatarTests
 	public void TheCameraTrailsBlendsFromChapelToGateAndZoomsOutSidewaysOrAfterSittingLong()
 	{
 		Play.Start();
-		Transform view = Play.Find("Main Camera").transform;
+		Transform view = GameObject.Find("Main Camera").transform;
 		Play.Avatar.position = new Vector3(0, 0, 6);
 		Host.Run(3);
 		Assert.Equal(44, view.camera.fieldOfView, 0.01f);
@@ -163,18 +163,18 @@ public class AvatarTests
 		Play.Start();
 		Play.Sit();
 		Host.Run(300);
-		Assert.False(Play.Find("Avatar").GetComponent<Death>().dead);
-		Assert.True(Play.Find("Avatar").GetComponent<AvatarControl>().enabled);
+		Assert.False(GameObject.Find("Avatar").GetComponent<Death>().dead);
+		Assert.True(GameObject.Find("Avatar").GetComponent<AvatarControl>().enabled);
 		Assert.Equal(0, PlayerPrefs.GetInt("Dead"));
 		Assert.Equal(1, Play.Figure.sitting);
-		Assert.False(Play.Find("Avatar").audio.isPlaying);
+		Assert.False(GameObject.Find("Avatar").audio.isPlaying);
 	}
 
 	[Fact]
 	public void TheLightKeepsItsOffsetFromTheAvatarOrBecomesItsChild()
 	{
 		Play.Start();
-		Transform light = Play.Find("Avatar light").transform;
+		Transform light = GameObject.Find("Avatar light").transform;
 		Host.Hold("up");
 		Host.Run(2);
 		Assert.Equal(Play.Avatar.position.z, light.position.z, 0.001f);

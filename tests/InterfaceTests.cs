@@ -15,7 +15,7 @@ public class InterfaceTests
 	{
 		Play.Start(quality);
 		string[] names = { "Blur", "GrayscaleEffect", "NoiseEffect", "GlowEffect" };
-		var on = Play.Find("Main Camera").GetComponentsInChildren(typeof(Behaviour)).Cast<Behaviour>()
+		var on = GameObject.Find("Main Camera").GetComponentsInChildren(typeof(Behaviour)).Cast<Behaviour>()
 			.Where(b => b.enabled && names.Contains(b.GetType().Name)).Select(b => b.GetType().Name);
 		Assert.Equal(effects, string.Join(" ", on));
 	}
@@ -70,7 +70,7 @@ public class InterfaceTests
 			Assert.DoesNotContain(Host.screen, l => l.StartsWith("DrawTexture (0,"));
 		}
 		Host.Run(2);
-		Assert.False(Play.Find("Interface/Credits").GetComponent<Credits>().enabled);
+		Assert.False(GameObject.Find("Interface/Credits").GetComponent<Credits>().enabled);
 	}
 
 	[Fact]
@@ -81,7 +81,7 @@ public class InterfaceTests
 		Host.Run(0.2f);
 		Assert.Contains("Label (5, 748, 200, 20) \"Trial 1.01\" alpha 1.00", Host.screen);
 		Assert.Contains(Host.screen, l => l.StartsWith("DrawTexture (128, 0, 768, 768) help"));
-		Assert.False(Play.Find("Interface/Credits").GetComponent<Credits>().enabled);
+		Assert.False(GameObject.Find("Interface/Credits").GetComponent<Credits>().enabled);
 		Host.Click(100, 100);
 		Host.Frame();
 		Assert.DoesNotContain("OpenURL", Play.Log.ToString());
@@ -97,9 +97,9 @@ public class InterfaceTests
 	public void OneCameraRendersIntoAScreenSizedTextureAndTheOtherDrawsItsTextureAtSixtyPercent()
 	{
 		Play.Start();
-		RenderTexture texture = Play.Find("Full-screen camera").camera.targetTexture;
+		RenderTexture texture = GameObject.Find("Full-screen camera").camera.targetTexture;
 		Assert.Equal(new[] { 1024, 768 }, new[] { texture.width, texture.height });
-		Assert.True(Play.Find("Full-screen camera").camera.enabled);
+		Assert.True(GameObject.Find("Full-screen camera").camera.enabled);
 		Assert.Contains(Host.screen, l => l.StartsWith("Box (0, 0, 614, 768) render texture"));
 	}
 }

@@ -17,14 +17,9 @@ static class Play
 		Host.Frame();
 	}
 
-	public static GameObject Find(string name)
-	{
-		return GameObject.Find(name);
-	}
+	public static Transform Avatar { get { return GameObject.Find("Avatar").transform; } }
 
-	public static Transform Avatar { get { return Find("Avatar").transform; } }
-
-	public static AvatarAnimation Figure { get { return Find("Avatar").GetComponent<AvatarAnimation>(); } }
+	public static AvatarAnimation Figure { get { return GameObject.Find("Avatar").GetComponent<AvatarAnimation>(); } }
 
 	/// <summary>The test's own set-up: she stands still at the bench, lined up with it, and sits after 3 s.</summary>
 	public static void Sit()

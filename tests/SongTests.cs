@@ -8,8 +8,8 @@ public class SongTests
 	public void EachSubtitleShowsBetweenItsTimesInBothTextsAndIsBlankOtherwise()
 	{
 		Play.Start();
-		Subtitles subtitles = Play.Find("Subtitles").GetComponent<Subtitles>();
-		GUIText under = Play.Find("Subtitles under").guiText;
+		Subtitles subtitles = GameObject.Find("Subtitles").GetComponent<Subtitles>();
+		GUIText under = GameObject.Find("Subtitles under").guiText;
 		string[] lines = subtitles.subtitles[0].text.Split('\n');
 		Play.Sit();
 		Assert.True(Play.Until(() => subtitles.songTime > 7.5f));
@@ -29,7 +29,7 @@ public class SongTests
 	public void AfterTwentySecondsSeatedTheCloseUpFadesInAndFadesOutWhenSheStands()
 	{
 		Play.Start();
-		GameObject overlay = Play.Find("Close-up overlay");
+		GameObject overlay = GameObject.Find("Close-up overlay");
 		Play.Sit();
 		Host.Run(19);
 		Assert.Equal(-1, Play.Alpha("Box (0, 0, 1024, 768) render texture"));
@@ -38,7 +38,7 @@ public class SongTests
 		Assert.InRange(Play.Alpha("Box (0, 0, 1024, 768) render texture"), 0.01f, 0.7f);
 		Assert.True(overlay.renderer.enabled);
 		Assert.True(overlay.GetComponent<CameraOverlay>().enabled);
-		Assert.True(Play.Find("Close camera").camera.enabled);
+		Assert.True(GameObject.Find("Close camera").camera.enabled);
 		Host.Hold("up");
 		Host.Run(10);
 		Assert.True(Play.Alpha("Box (0, 0, 1024, 768) render texture") < 0.05f);
@@ -48,7 +48,7 @@ public class SongTests
 	public void PastFortyFiveSecondsOfTheSongPicturesFromASpotFadeInAndOut()
 	{
 		Play.Start();
-		GraveSpotting spotting = Play.Find("Graves overlay").GetComponent<GraveSpotting>();
+		GraveSpotting spotting = GameObject.Find("Graves overlay").GetComponent<GraveSpotting>();
 		spotting.devRender();
 		Assert.Equal(spotting.maxAlpha, spotting.closeUpAlpha);
 		Assert.True(spotting.renderer.enabled && spotting.gravesCamera.enabled);
@@ -68,7 +68,7 @@ public class SongTests
 	public void AmbienceFollowsTheAvatarsZAndEffectsDipWhileTheSongPlays()
 	{
 		Play.Start();
-		Sounds sounds = Play.Find("Sounds").GetComponent<Sounds>();
+		Sounds sounds = GameObject.Find("Sounds").GetComponent<Sounds>();
 		Host.Run(30);
 		float max = sounds.maxSXvolume;
 		Assert.Equal(0.25f * max, Volume("AmbienceOutside"), 0.03f);
@@ -87,6 +87,6 @@ public class SongTests
 
 	static float Volume(string ambience)
 	{
-		return Play.Find(ambience).audio.volume;
+		return GameObject.Find(ambience).audio.volume;
 	}
 }

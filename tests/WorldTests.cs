@@ -12,7 +12,7 @@ public class WorldTests
 	public void OnTheHourTheBellStrikesAsOftenAsTheHourFiveSecondsApart()
 	{
 		Play.Start();
-		Clock clock = Play.Find("Clock").GetComponent<Clock>();
+		Clock clock = GameObject.Find("Clock").GetComponent<Clock>();
 		System.DateTime now = System.DateTime.Now;
 		clock.minuteOffset = 65 - now.Hour * 60 - now.Minute;
 		clock.Start();
@@ -34,7 +34,7 @@ public class WorldTests
 	public void SoundsPlayNearTheObjectQuieterWithDistanceSilentFarAwayAndAClipObjectGoesAfterItsClip()
 	{
 		Play.Start();
-		SoundsInSpace space = Play.Find("Sounds in space").GetComponent<SoundsInSpace>();
+		SoundsInSpace space = GameObject.Find("Sounds in space").GetComponent<SoundsInSpace>();
 		Host.Run(30);
 		var sounds = Host.oneShots.Where(s => s.clip.name.StartsWith("sound")).ToList();
 		Assert.NotEmpty(sounds);
@@ -55,7 +55,7 @@ public class WorldTests
 	public void EveryFiveSecondsTheCityJumpsLeftOrRight()
 	{
 		Play.Start();
-		Transform city = Play.Find("City").transform;
+		Transform city = GameObject.Find("City").transform;
 		var seen = new HashSet<float>();
 		for (int i = 0; i < 16; i++)
 		{
@@ -98,7 +98,7 @@ public class WorldTests
 	public void TenTreesSwayAboutZEachAtItsOwnSpeedAndStrength()
 	{
 		Play.Start();
-		Wind wind = Play.Find("Wind").GetComponent<Wind>();
+		Wind wind = GameObject.Find("Wind").GetComponent<Wind>();
 		Transform[] trees = wind.trees.Cast<Transform>().ToArray();
 		float[] sway = new float[10];
 		for (int frame = 0; frame < 300; frame++)
@@ -119,8 +119,8 @@ public class WorldTests
 	public void TheFloorsAndTheSkysTexturesScroll()
 	{
 		Play.Start();
-		Material clouds = Play.Find("Cloud shadows").renderer.material;
-		Material sky = Play.Find("Sky").GetComponent<SkyMotion>().theSkybox;
+		Material clouds = GameObject.Find("Cloud shadows").renderer.material;
+		Material sky = GameObject.Find("Sky").GetComponent<SkyMotion>().theSkybox;
 		Vector2 before = clouds.mainTextureOffset;
 		float skyBefore = sky.mainTextureOffset.x;
 		Host.Run(1);
@@ -143,7 +143,7 @@ public class WorldTests
 	public void FogIsOffWhileTheCloseUpCameraRendersAndOnAfter()
 	{
 		Play.Start();
-		FogProbe probe = Play.Find("Close-up camera").AddComponent<FogProbe>();
+		FogProbe probe = GameObject.Find("Close-up camera").AddComponent<FogProbe>();
 		Host.Frame();
 		Assert.False(probe.fog);
 		Assert.True(RenderSettings.fog);
@@ -153,7 +153,7 @@ public class WorldTests
 	public void OnlyGravesTaggedToReceiveShadowsReceiveThemAndNoneCasts()
 	{
 		Play.Start();
-		Renderer[] graves = Play.Find("Graves").GetComponentsInChildren(typeof(Renderer)).Cast<Renderer>().ToArray();
+		Renderer[] graves = GameObject.Find("Graves").GetComponentsInChildren(typeof(Renderer)).Cast<Renderer>().ToArray();
 		Assert.All(graves, r => Assert.False(r.castShadows));
 		Assert.All(graves, r => Assert.Equal(r.CompareTag("receive shadows"), r.receiveShadows));
 		Assert.Contains(graves, r => r.receiveShadows);
@@ -164,11 +164,11 @@ public class WorldTests
 	{
 		Play.Start();
 		Host.Run(1);
-		Assert.False(Play.Find("Grave 5").renderer.enabled);
-		Assert.True(Play.Find("Grave 15").renderer.enabled);
-		Assert.True(Play.Find("Grave 20").renderer.enabled);
+		Assert.False(GameObject.Find("Grave 5").renderer.enabled);
+		Assert.True(GameObject.Find("Grave 15").renderer.enabled);
+		Assert.True(GameObject.Find("Grave 20").renderer.enabled);
 		Play.Avatar.position = new Vector3(0, 0, 6);
 		Host.Run(3);
-		Assert.True(Play.Find("Grave 5").renderer.enabled);
+		Assert.True(GameObject.Find("Grave 5").renderer.enabled);
 	}
 }

@@ -114,7 +114,7 @@ namespace UnityEngine
 				c.gameObject = copy;
 				copy.components.Add(c);
 			}
-			foreach (Transform child in transform.children.ToList())
+			foreach (Transform child in transform.children)
 				child.gameObject.Copy(copy.transform);
 			return copy;
 		}
@@ -255,7 +255,7 @@ namespace UnityEngine
 		internal IEnumerable<Transform> Tree()
 		{
 			yield return this;
-			foreach (Transform child in children.ToList())
+			foreach (Transform child in children)
 				foreach (Transform t in child.Tree())
 					yield return t;
 		}
