@@ -2,6 +2,7 @@
 // on the engine stand-in and applies typed commands, one a line, from standard input:
 // hold KEY, release KEY, key KEY, click X Y, wait SECONDS, show, show NAME.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
@@ -76,7 +77,7 @@ static class Program
 		return value == null ? "null" : value.ToString();
 	}
 
-	static System.Collections.Generic.IEnumerable<T> Components<T>() where T : Component
+	static IEnumerable<T> Components<T>() where T : Component
 	{
 		return Host.objects.Select(o => o.GetComponent<T>()).Where(c => c != null);
 	}

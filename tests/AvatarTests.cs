@@ -33,7 +33,7 @@ public class AvatarTests
 	public void WalkStylesHaltIdleAndTurnsPlayTheirClips()
 	{
 		Play.Start();
-		Animation clips = GameObject.Find("Avatar").animation;
+		Animation clips = Play.Avatar.animation;
 		Host.Hold("up");
 		Host.Run(1);
 		Assert.Equal("walk normal", Play.Figure.currentWalk);
@@ -52,7 +52,7 @@ public class AvatarTests
 	public void StillAtTheBenchSheSitsTheSongRisesAndUpGetsHerUpAndFadesItOut()
 	{
 		Play.Start();
-		AudioSource song = GameObject.Find("Avatar").audio;
+		AudioSource song = Play.Avatar.audio;
 		Play.Avatar.position = new Vector3(0, 0, 5);
 		Host.Run(2.9f);
 		Assert.Equal(0, Play.Figure.sitting);
@@ -66,7 +66,7 @@ public class AvatarTests
 		Host.Frame();
 		Assert.Equal(-1, Play.Figure.sitting);
 		Assert.True(Play.Until(() => Play.Figure.sitting == 0, 3));
-		Assert.False(GameObject.Find("Avatar").animation.IsPlaying("get up"));
+		Assert.False(Play.Avatar.animation.IsPlaying("get up"));
 		Assert.True(Play.Until(() => !song.isPlaying, 10));
 		Assert.True(song.volume < 0);
 	}
@@ -87,7 +87,7 @@ public class AvatarTests
 	public void LidsBlinkTheJawMovesAndTheEyesGlance()
 	{
 		Play.Start();
-		AvatarFace face = GameObject.Find("Avatar").GetComponent<AvatarFace>();
+		AvatarFace face = Play.Avatar.GetComponent<AvatarFace>();
 		float lid = 0, jaw = 360, eye = 0;
 		for (int i = 0; i < 1200; i++)
 		{
@@ -163,11 +163,11 @@ public class AvatarTests
 		Play.Start();
 		Play.Sit();
 		Host.Run(300);
-		Assert.False(GameObject.Find("Avatar").GetComponent<Death>().dead);
-		Assert.True(GameObject.Find("Avatar").GetComponent<AvatarControl>().enabled);
+		Assert.False(Play.Avatar.GetComponent<Death>().dead);
+		Assert.True(Play.Avatar.GetComponent<AvatarControl>().enabled);
 		Assert.Equal(0, PlayerPrefs.GetInt("Dead"));
 		Assert.Equal(1, Play.Figure.sitting);
-		Assert.False(GameObject.Find("Avatar").audio.isPlaying);
+		Assert.False(Play.Avatar.audio.isPlaying);
 	}
 
 	[Fact]

@@ -19,7 +19,7 @@ static class Play
 
 	public static Transform Avatar { get { return GameObject.Find("Avatar").transform; } }
 
-	public static AvatarAnimation Figure { get { return GameObject.Find("Avatar").GetComponent<AvatarAnimation>(); } }
+	public static AvatarAnimation Figure { get { return Avatar.GetComponent<AvatarAnimation>(); } }
 
 	/// <summary>The test's own set-up: she stands still at the bench, lined up with it, and sits after 3 s.</summary>
 	public static void Sit()

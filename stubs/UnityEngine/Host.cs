@@ -42,9 +42,7 @@ namespace UnityEngine
 		/// <summary>Empties the scene and the engine's state, stored settings included, so that a test starts afresh.</summary>
 		public static void Reset()
 		{
-			objects.Clear();
-			destroys.Clear();
-			routines.Clear();
+			ClearScene();
 			held.Clear();
 			events.Clear();
 			oneShots.Clear();
@@ -93,9 +91,7 @@ namespace UnityEngine
 		{
 			if (pendingLevel != null)
 			{
-				objects.Clear();
-				destroys.Clear();
-				routines.Clear();
+				ClearScene();
 				Application.loadedLevelName = pendingLevel;
 				pendingLevel = null;
 				levels[Application.loadedLevelName]();
@@ -133,6 +129,13 @@ namespace UnityEngine
 				d.Value.transform.parent = null;
 				foreach (Transform t in d.Value.transform.Tree()) objects.Remove(t.gameObject);
 			}
+		}
+
+		static void ClearScene()
+		{
+			objects.Clear();
+			destroys.Clear();
+			routines.Clear();
 		}
 
 		static IEnumerable<Behaviour> Behaviours()
@@ -224,7 +227,7 @@ namespace UnityEngine
 
 		static float Held(string key)
 		{
-			return Host.held.Contains(key) ? 1 : 0;
+			return GetKey(key) ? 1 : 0;
 		}
 
 		public static bool GetKey(string name)
