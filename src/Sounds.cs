@@ -51,7 +51,6 @@ public class Sounds : MonoBehaviour
 			targetMaxSXvolume = 1.0f;
 			smoothTime = 0.5f;
 		}
-		// The same dampVelocity is shared with the three ambience fades below.
 		maxSXvolume = Mathf.SmoothDamp(maxSXvolume, targetMaxSXvolume, ref dampVelocity, smoothTime);
 		// 0 at z of 40 or more, 1 at z of 32 or less; z 36 gives 0.5.
 		insideLevel = Mathf.Clamp01((outsidePosition - avatarLocation.position.z) / (outsidePosition - insidePosition));
@@ -62,9 +61,9 @@ public class Sounds : MonoBehaviour
 		// volume.
 		float inside = insideLevel * (1 - centerLevel) * maxSXvolume * 0.2f;
 		float center = centerLevel * maxSXvolume * 0.1f;
-		AmbienceInside.volume = Mathf.SmoothDamp(AmbienceInside.volume, inside, ref dampVelocity, soundDamp);
-		AmbienceOutside.volume = Mathf.SmoothDamp(AmbienceOutside.volume, outside, ref dampVelocity, soundDamp);
-		AmbienceCenter.volume = Mathf.SmoothDamp(AmbienceCenter.volume, center, ref dampVelocity, soundDamp);
+		AmbienceInside.volume = Mathf.SmoothDamp(AmbienceInside.volume, inside, ref volumeVelocity, soundDamp);
+		AmbienceOutside.volume = Mathf.SmoothDamp(AmbienceOutside.volume, outside, ref volumeVelocity, soundDamp);
+		AmbienceCenter.volume = Mathf.SmoothDamp(AmbienceCenter.volume, center, ref volumeVelocity, soundDamp);
 		windTime += Time.deltaTime;
 		if (windTime > 5)
 		{

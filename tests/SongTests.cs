@@ -69,10 +69,10 @@ public class SongTests
 	{
 		Play.Start();
 		Sounds sounds = GameObject.Find("Sounds").GetComponent<Sounds>();
-		Host.Run(30);
-		float max = sounds.maxSXvolume;
-		Assert.Equal(0.25f * max, Volume("AmbienceOutside"), 0.03f);
-		Assert.Equal(0.15f * max, Volume("AmbienceInside"), 0.03f);
+		Assert.False(Play.Until(() => sounds.maxSXvolume < 0, 5));
+		Host.Run(5);
+		Assert.Equal(0.25f, Volume("AmbienceOutside"), 0.02f);
+		Assert.Equal(0.15f, Volume("AmbienceInside"), 0.02f);
 		Assert.Equal(0, Volume("AmbienceCenter"), 0.01f);
 		Assert.True(Volume("AmbienceWind") > 0.03f);
 		Play.Avatar.position = new Vector3(0, 0, 8);
