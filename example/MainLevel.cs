@@ -180,8 +180,6 @@ public static class MainLevel
 		Make("Sky").AddComponent<SkyMotion>().theSkybox = new Material { name = "skybox" };
 
 		GameObject graves = Make("Graves");
-		graves.AddComponent<MeshFilter>();
-		graves.AddComponent<Renderer>();
 		graves.AddComponent<Shadows>();
 		graves.AddComponent<LevelOfDetail>().mainCamera = mainCamera.transform;
 		foreach (int z in Enumerable.Range(0, 9).Select(i => i * 5))

@@ -273,7 +273,7 @@ public class AvatarAnimation : MonoBehaviour
         if(debugLog) Debug.Log("choose walk");
         //	slowly walking has always the same style, while hurry have different styles
         if(walkTime > 5)
-            currentWalkNum = 1 + (int) Mathf.Floor(UnityEngine.Random.value * (walks.Length - 1));
+            currentWalkNum = 1 + UnityEngine.Random.Range(0, walks.Length - 1);
         else currentWalkNum = 0;
 
         currentWalk = walks[currentWalkNum];

@@ -13,6 +13,7 @@ public class BirdMotion : MonoBehaviour
     public float startY;
     public float endY;
     public Vector3 startSpot = new Vector3(0, 0, 0);
+    public Vector3 endSpot = new Vector3(0, 0, 0);
     public float stretch;
     public float topY;
     public float waydone;
@@ -35,12 +36,12 @@ public class BirdMotion : MonoBehaviour
     {
         if(flying)
         {
-            dist = Vector3.Distance(target.position, transform.position);
+            dist = Vector3.Distance(endSpot, transform.position);
 
             // Flight length scales with distance: duration is 0.3 s per unit of stretch.
             float speed = Time.deltaTime / (stretch * 0.3f);
             fraction = Mathf.Clamp01(fraction + speed);
-            transform.position = Vector3.Lerp(startSpot, target.position, fraction);
+            transform.position = Vector3.Lerp(startSpot, endSpot, fraction);
 
             // A sine arch lifts the bird up to flightTop at mid-flight and back to the target
             // height on arrival.
@@ -50,11 +51,11 @@ public class BirdMotion : MonoBehaviour
             position.y = mytry;
             transform.position = position;
 
-            transform.LookAt(target);
+            transform.LookAt(endSpot);
 
             if(dist < 0.05f)
             {
-                transform.position = target.position;
+                transform.position = endSpot;
                 selectTarget();
                 flying = false;
             }
@@ -75,24 +76,23 @@ public class BirdMotion : MonoBehaviour
 
         target = (Transform) targets[randomSpot];
 
-        // Moves the shared spot object itself by up to its scale on x and z, so the offset
-        // accumulates between landings.
+        // Lands up to the spot's scale away from it on x and z; the shared spot object stays put.
         float targetX = target.position.x + UnityEngine.Random.Range(-target.localScale.x, target.localScale.x);
         Vector3 targetPosition = target.position;
         targetPosition.x = targetX;
-        target.position = targetPosition;
+        endSpot = targetPosition;
 
         float targetZ = target.position.z + UnityEngine.Random.Range(-target.localScale.z, target.localScale.z);
-        targetPosition = target.position;
+        targetPosition = endSpot;
         targetPosition.z = targetZ;
-        target.position = targetPosition;
+        endSpot = targetPosition;
 
         startY = transform.position.y;
         endY = target.position.y;
         topY = startY + 2;
 
         startSpot = transform.position;
-        stretch = Vector3.Distance(target.position, startSpot);
+        stretch = Vector3.Distance(endSpot, startSpot);
         fraction = 0;
         flightTop = UnityEngine.Random.Range(0.5f, 2);
     }

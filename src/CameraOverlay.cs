@@ -15,9 +15,8 @@ public class CameraOverlay : MonoBehaviour
 
         // Size ---
         Vector3 myCliP = mainCamera.ViewportToWorldPoint(new Vector3(0, 0, mainCamera.nearClipPlane));
-        // Uses the world x of the view's bottom-left corner, so the scale depends on where the
-        // camera sits in world x.
-        myWidth = myCliP.x * sizeFactor;
+        // Half the view's width at the near plane: the bottom-left corner's x less the centre's.
+        myWidth = (myCliP.x - transform.position.x) * sizeFactor;
         transform.localScale = new Vector3(myWidth, myWidth, myWidth);
 
         // Rotation ---

@@ -74,7 +74,8 @@ public class Credits : MonoBehaviour{
 	}
 	
 	public void OnGUI(){
-		creditsTime += Time.deltaTime;
+		// OnGUI runs for every event of a frame; time counts on the repaint alone.
+		if(Event.current.type == EventType.Repaint) creditsTime += Time.deltaTime;
 		// Only one entry is advanced per GUI call; after the last, the script disables itself.
 		if(creditsTime > System.Convert.ToSingle(creditsStart[currentLine])){
 			if(currentLine < (creditsLines.length-1)){
@@ -112,7 +113,7 @@ public class Credits : MonoBehaviour{
 		// Exact float equality holds because GUIFade ends by assigning end; hold time then counts
 		// up to lineTimes.
 		if(guiAlpha == maxAlpha){
-			maxTime += Time.deltaTime;
+			if(Event.current.type == EventType.Repaint) maxTime += Time.deltaTime;
 			if(maxTime > System.Convert.ToSingle(lineTimes[currentLine])){
 				// Restarts the fade-out every GUI call once hold time passes, so several fades can
 				// run at once.

@@ -30,7 +30,8 @@ public class Fade : MonoBehaviour{
     public void OnGUI() {
         fullVersion = GameObject.Find("Avatar").GetComponent<Death>().fullVersion;
         if (fadeDir != 0) {
-            fadeVal += Time.deltaTime * fadeSpeed * fadeDir;
+            // OnGUI runs for every event of a frame; the fade moves on the repaint alone.
+            if (Event.current.type == EventType.Repaint) fadeVal += Time.deltaTime * fadeSpeed * fadeDir;
             // Clamps a fading-in start at the walk-based level; at the start avatarFade comes from
             // the avatar's initial z.
             if (fadeVal <= avatarFade) {

@@ -61,8 +61,7 @@ public class FootSteps : MonoBehaviour {
     public void playRandomStep() {
         // About 30% of step frames are silent.
         if (Random.value < 0.7f) {
-            // Random.value can be 1, which makes the index equal to the length.
-            curStep = (int)Mathf.Floor(Random.value * steps.length);
+            curStep = Random.Range(0, steps.length);
             AudioSource.PlayClipAtPoint((AudioClip)steps[curStep], avatar.transform.position, stepVolume);
         }
     }

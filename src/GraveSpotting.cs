@@ -74,9 +74,9 @@ public class GraveSpotting : MonoBehaviour
 		{
 			if (!pictureTaken)
 			{
-				// Subtracting 0.01 keeps a Random.value of 1 from landing one past the end; with
-				// six spots the index runs 0 to 5.
-				currentSpot = (int)Mathf.Floor(Random.value * spots.length - 0.01f);
+				// Scaling by 0.01 less than the count keeps a Random.value of 1 from landing one past
+				// the end; with six spots the index runs 0 to 5.
+				currentSpot = (int)Mathf.Floor(Random.value * (spots.length - 0.01f));
 				gravesCamera.transform.position = (Vector3)UnityRuntimeServices.GetProperty(spots[currentSpot], "position");
 				gravesCamera.transform.rotation = (Quaternion)UnityRuntimeServices.GetProperty(spots[currentSpot], "rotation");
 				gravesCamera.enabled = true;

@@ -19,7 +19,8 @@ public class LevelOfDetail : MonoBehaviour
 	{
 		// Both lists are taken once at start, so children added later are not handled.
 		childMeshes = (Array)gameObject.GetComponentsInChildren(typeof(MeshFilter));
-		childTransforms = (Array)gameObject.GetComponentsInChildren(typeof(Transform));
+		childTransforms = new Array();
+		foreach (MeshFilter filter in childMeshes) childTransforms.Push(filter.transform);
 	}
 	
 	public virtual void Update()
@@ -28,8 +29,7 @@ public class LevelOfDetail : MonoBehaviour
 		cameraZ = mainCamera.position.z;
 		object mesh;
 		IEnumerator childEnumerator;
-		// Meshes and transforms are paired by index, which holds only when every transform has a
-		// MeshFilter in the same order; the root transform comes first.
+		// Meshes and transforms are paired by index: each transform is its mesh filter's own.
 		for (childEnumerator = UnityRuntimeServices.GetEnumerator(childTransforms); childEnumerator.MoveNext(); numberOfChildren++)
 		{
 			Transform go = (Transform)childEnumerator.Current;

@@ -22,6 +22,8 @@ public class Sounds : MonoBehaviour
 	public float soundDamp = 0.1f;
 	AudioSource song = null;
 	float volumeVelocity = 0;
+	float outsideVelocity = 0;
+	float centerVelocity = 0;
 	float windVelocity = 0;
 	public float maxSXvolume = 0.0f;
 	float windTime = 0;
@@ -62,8 +64,8 @@ public class Sounds : MonoBehaviour
 		float inside = insideLevel * (1 - centerLevel) * maxSXvolume * 0.2f;
 		float center = centerLevel * maxSXvolume * 0.1f;
 		AmbienceInside.volume = Mathf.SmoothDamp(AmbienceInside.volume, inside, ref volumeVelocity, soundDamp);
-		AmbienceOutside.volume = Mathf.SmoothDamp(AmbienceOutside.volume, outside, ref volumeVelocity, soundDamp);
-		AmbienceCenter.volume = Mathf.SmoothDamp(AmbienceCenter.volume, center, ref volumeVelocity, soundDamp);
+		AmbienceOutside.volume = Mathf.SmoothDamp(AmbienceOutside.volume, outside, ref outsideVelocity, soundDamp);
+		AmbienceCenter.volume = Mathf.SmoothDamp(AmbienceCenter.volume, center, ref centerVelocity, soundDamp);
 		windTime += Time.deltaTime;
 		if (windTime > 5)
 		{

@@ -45,8 +45,7 @@ public class SoundsInSpace : MonoBehaviour
 		{
 			if (Random.value < probability)
 			{
-				// Random.value can reach 1, which would index one past the eighth sound.
-				float num = Mathf.Floor(Random.value * sounds.length);
+				float num = Random.Range(0, sounds.length);
 				object sound = sounds[(int)num];
 				Vector3 randomPos = centerPos.position + Random.insideUnitSphere * spaceRadius;
 				// Only the z gap to the avatar counts; at silentDistance 20, a gap of 5 gives a

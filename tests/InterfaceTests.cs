@@ -62,6 +62,11 @@ public class InterfaceTests
 		Play.Start();
 		Host.Run(19);
 		Assert.DoesNotContain(Host.screen, l => l.StartsWith("DrawTexture (0,"));
+		Credits credits = GameObject.Find("Interface/Credits").GetComponent<Credits>();
+		float time = credits.creditsTime;
+		Event.current = new Event { type = EventType.MouseUp };
+		credits.OnGUI();
+		Assert.Equal(time, credits.creditsTime);
 		foreach (string picture in new[] { "studio", "title", "authors", "press escape" })
 		{
 			Host.Run(2.5f);
@@ -70,7 +75,7 @@ public class InterfaceTests
 			Assert.DoesNotContain(Host.screen, l => l.StartsWith("DrawTexture (0,"));
 		}
 		Host.Run(2);
-		Assert.False(GameObject.Find("Interface/Credits").GetComponent<Credits>().enabled);
+		Assert.False(credits.enabled);
 	}
 
 	[Fact]

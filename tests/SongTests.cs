@@ -39,6 +39,10 @@ public class SongTests
 		Assert.True(overlay.renderer.enabled);
 		Assert.True(overlay.GetComponent<CameraOverlay>().enabled);
 		Assert.True(GameObject.Find("Close camera").camera.enabled);
+		float width = overlay.transform.localScale.x;
+		GameObject.Find("Main Camera").transform.position += new Vector3(-2, 0, 0);
+		Host.Frame();
+		Assert.Equal(width, overlay.transform.localScale.x, 0.0001f);
 		Host.Hold("up");
 		Host.Run(10);
 		Assert.True(Play.Alpha("Box (0, 0, 1024, 768) render texture") < 0.05f);
@@ -55,7 +59,7 @@ public class SongTests
 		Play.Sit();
 		Host.Run(44);
 		Assert.False(spotting.renderer.enabled);
-		Assert.True(Play.Until(() => spotting.closeUpAlpha > 0.1f, 30));
+		Assert.True(Play.Until(() => spotting.closeUpAlpha > 0.1f, 60));
 		Vector3 camera = spotting.gravesCamera.transform.position;
 		Assert.Contains(spotting.spots.Cast<Transform>(), spot => Vector3.Distance(spot.position, camera) < 0.001f);
 		Assert.True(spotting.renderer.enabled && spotting.GetComponent<CameraOverlay>().enabled);

@@ -78,6 +78,8 @@ public class WorldTests
 		Renderer flying = GameObject.Find("Bird0/Armature_Fly/Bird_Flying").renderer;
 		Renderer sitting = GameObject.Find("Bird0/Armature_Sit/Bird_Sitting").renderer;
 		Assert.True(flying.enabled && !sitting.enabled);
+		GameObject[] spots = GameObject.FindGameObjectsWithTag("spot");
+		Vector3[] perches = spots.Select(spot => spot.transform.position).ToArray();
 		float arch = 0;
 		Assert.True(Play.Until(() =>
 		{
@@ -85,9 +87,9 @@ public class WorldTests
 			return !bird.flying;
 		}));
 		Assert.True(arch > 0.4f);
-		Assert.Contains(GameObject.FindGameObjectsWithTag("spot"), spot => Vector3.Distance(spot.transform.position, bird.transform.position) < 0.001f);
-		Host.Frame();
-		Assert.True(sitting.enabled && !flying.enabled);
+		Assert.Contains(spots, spot => System.Math.Abs(spot.transform.position.x - bird.transform.position.x) <= 2 && System.Math.Abs(spot.transform.position.z - bird.transform.position.z) <= 2);
+		Assert.Equal(perches, spots.Select(spot => spot.transform.position));
+		Assert.True(Play.Until(() => !bird.flying && sitting.enabled && !flying.enabled));
 		Assert.True(Play.Until(() => bird.flying));
 		Host.Frame();
 		Assert.True(flying.enabled && !sitting.enabled);

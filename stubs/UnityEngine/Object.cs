@@ -241,7 +241,12 @@ namespace UnityEngine
 		/// <summary>Points forward (+z) at the target with the world's up; a zero direction leaves the rotation.</summary>
 		public void LookAt(Transform target)
 		{
-			Vector3 d = target.position - position;
+			LookAt(target.position);
+		}
+
+		public void LookAt(Vector3 worldPosition)
+		{
+			Vector3 d = worldPosition - position;
 			float length = Vector3.Distance(d, new Vector3(0, 0, 0));
 			if (length == 0) return;
 			rotation = Quaternion.Euler((float)Math.Asin(-d.y / length) * 57.29578f, (float)Math.Atan2(d.x, d.z) * 57.29578f, 0);
