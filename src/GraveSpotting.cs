@@ -37,8 +37,8 @@ public class GraveSpotting : MonoBehaviour
 	public virtual void switchGraves()
 	{
 		bool isPlaying = ((AudioSource)GameObject.Find("Avatar").GetComponent(typeof(AudioSource))).isPlaying;
-		object songTime = UnityRuntimeServices.GetProperty(GameObject.Find("Avatar").GetComponent("AvatarAnimation"), "sitTime");
-		if (isPlaying && RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThan", songTime, 45)))
+		float sitTime = GameObject.Find("Avatar").GetComponent<AvatarAnimation>().sitTime;
+		if (isPlaying && sitTime > 45)
 		{
 			pictureTime += Time.deltaTime;
 			if (pictureTime > 5)
@@ -77,8 +77,8 @@ public class GraveSpotting : MonoBehaviour
 				// Scaling by 0.01 less than the count keeps a Random.value of 1 from landing one past
 				// the end; with six spots the index runs 0 to 5.
 				currentSpot = (int)Mathf.Floor(Random.value * (spots.length - 0.01f));
-				gravesCamera.transform.position = (Vector3)UnityRuntimeServices.GetProperty(spots[currentSpot], "position");
-				gravesCamera.transform.rotation = (Quaternion)UnityRuntimeServices.GetProperty(spots[currentSpot], "rotation");
+				gravesCamera.transform.position = ((Transform)spots[currentSpot]).position;
+				gravesCamera.transform.rotation = ((Transform)spots[currentSpot]).rotation;
 				gravesCamera.enabled = true;
 				renderer.enabled = true;
 				pictureTaken = true;
@@ -89,14 +89,14 @@ public class GraveSpotting : MonoBehaviour
 			}
 			Color gravesColor = new Color(1, 1, 1, closeUpAlpha);
 			overlayMaterial.SetColor("_TintColor", gravesColor);
-			RuntimeServices.SetProperty(GetComponent("CameraOverlay"), "enabled", true);
+			((Behaviour)GetComponent("CameraOverlay")).enabled = true;
 		}
 		else
 		{
 			gravesCamera.enabled = false;
 			renderer.enabled = false;
 			pictureTaken = false;
-			RuntimeServices.SetProperty(GetComponent("CameraOverlay"), "enabled", false);
+			((Behaviour)GetComponent("CameraOverlay")).enabled = false;
 		}
 	}
 	
@@ -111,6 +111,6 @@ public class GraveSpotting : MonoBehaviour
 		renderer.enabled = true;
 		Color gravesColor = new Color(1, 1, 1, closeUpAlpha);
 		overlayMaterial.SetColor("_TintColor", gravesColor);
-		RuntimeServices.SetProperty(GetComponent("CameraOverlay"), "enabled", true);
+		((Behaviour)GetComponent("CameraOverlay")).enabled = true;
 	}
 }

@@ -56,7 +56,7 @@ public class Instructions : MonoBehaviour
 					Screen.showCursor = true;
 				}
 				// Hides the credits while the help screen is up; they are not turned back on here.
-				RuntimeServices.SetProperty(GameObject.Find("Interface/Credits").GetComponent("Credits"), "enabled", false);
+				GameObject.Find("Interface/Credits").GetComponent<Credits>().enabled = false;
 			}
 			else
 			{
@@ -84,7 +84,7 @@ public class Instructions : MonoBehaviour
 	public virtual void DrawInstructions()
 	{
 		GUI.Box(new Rect(0, 0, Screen.width, Screen.height), string.Empty, instructionsStyle);
-		GUI.Label(new Rect(5, Screen.height - 20, 200, 20), RuntimeServices.op_Addition(RuntimeServices.op_Addition(versionType, " "), versionNumber));
+		GUI.Label(new Rect(5, Screen.height - 20, 200, 20), versionType + " " + versionNumber);
 		if (nofade)
 		{
 			// Draws a square the height of the screen, centred horizontally.

@@ -27,30 +27,26 @@ public class LevelOfDetail : MonoBehaviour
 	{
 		numberOfChildren = 0;
 		cameraZ = mainCamera.position.z;
-		object mesh;
+		MeshFilter mesh;
 		IEnumerator childEnumerator;
 		// Meshes and transforms are paired by index: each transform is its mesh filter's own.
-		for (childEnumerator = UnityRuntimeServices.GetEnumerator(childTransforms); childEnumerator.MoveNext(); numberOfChildren++)
+		for (childEnumerator = childTransforms.GetEnumerator(); childEnumerator.MoveNext(); numberOfChildren++)
 		{
 			Transform go = (Transform)childEnumerator.Current;
-			mesh = childMeshes[numberOfChildren];
+			mesh = (MeshFilter)childMeshes[numberOfChildren];
 			// Objects tagged to receive shadows are never culled.
-			alwaysVisible = RuntimeServices.UnboxBoolean(UnityRuntimeServices.Invoke(mesh, "CompareTag", new object[] { "receive shadows" }, typeof(MonoBehaviour)));
+			alwaysVisible = mesh.CompareTag("receive shadows");
 			if (!alwaysVisible)
 			{
 				// Hides a child more than 20 units behind the camera on z; children ahead of it or
 				// within 20 stay shown.
 				if (!(cameraZ - go.position.z <= 20))
 				{
-					object hiddenRenderer = UnityRuntimeServices.GetProperty(mesh, "renderer");
-					RuntimeServices.SetProperty(hiddenRenderer, "enabled", false);
-					UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[] { new UnityRuntimeServices.MemberValueTypeChange(mesh, "renderer", hiddenRenderer) });
+					mesh.renderer.enabled = false;
 					continue;
 				}
 			}
-			object shownRenderer = UnityRuntimeServices.GetProperty(mesh, "renderer");
-			RuntimeServices.SetProperty(shownRenderer, "enabled", true);
-			UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[] { new UnityRuntimeServices.MemberValueTypeChange(mesh, "renderer", shownRenderer) });
+			mesh.renderer.enabled = true;
 		}
 	}
 }

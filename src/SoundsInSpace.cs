@@ -38,7 +38,7 @@ public class SoundsInSpace : MonoBehaviour
 	{
 		// Needs a Sounds object with a Sounds component; the spatial volume follows its
 		// maxSXvolume.
-		targetVolume = RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(GameObject.Find("Sounds").GetComponent("Sounds"), "maxSXvolume"));
+		targetVolume = GameObject.Find("Sounds").GetComponent<Sounds>().maxSXvolume;
 		soundVolume = Mathf.SmoothDamp(soundVolume, targetVolume, ref volumeVelocity, volumeDamp);
 		silentTime += Time.deltaTime;
 		if (silentTime > interval)
@@ -86,7 +86,7 @@ public class SoundsInSpace : MonoBehaviour
 				audio.Play();
 			}
 		}
-		targetVolume = RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(GameObject.Find("Sounds").GetComponent("Sounds"), "maxSXvolume"));
+		targetVolume = GameObject.Find("Sounds").GetComponent<Sounds>().maxSXvolume;
 		audio.volume = Mathf.SmoothDamp(audio.volume, targetVolume, ref volumeVelocity, volumeDamp);
 	}
 	float volumeVelocity = 0;

@@ -56,7 +56,7 @@ public class Subtitles : MonoBehaviour
 		// Subtracting 1 lets currentLine step through indexes 0 to length-1, assuming no empty
 		// final line.
 		numberOfLines = lyricsTimes.length - 1;
-		songStart = RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(GameObject.Find("Avatar").GetComponent("AvatarAnimation"), "songStart"));
+		songStart = GameObject.Find("Avatar").GetComponent<AvatarAnimation>().songStart;
 	}
 	
 	public virtual void OnGUI()
@@ -98,12 +98,7 @@ public class Subtitles : MonoBehaviour
 			if (currentLine < numberOfLines)
 			{
 				currentLine++;
-				object timeLine = lyricsTimes[currentLine];
-				if (!(timeLine is string))
-				{
-					timeLine = RuntimeServices.Coerce(timeLine, typeof(string));
-				}
-				thisFullLine = (string)timeLine;
+				thisFullLine = (string)lyricsTimes[currentLine];
 				string[] lineArray = thisFullLine.Split(new char[] { "\t"[0] });
 				string[] timeStampStartArray = lineArray[0].Split(new char[] { ":"[0] });
 				int timeStampStartMins = UnityBuiltins.parseInt(timeStampStartArray[0]);
@@ -117,12 +112,7 @@ public class Subtitles : MonoBehaviour
 				float timeStampEndMins = UnityBuiltins.parseFloat(timeStampEndArray[0]);
 				float timeStampEndSecs = 0.1f * UnityBuiltins.parseInt(timeStampEndArray[1]);
 				lineEnd = timeStampEndMins * 60 + timeStampEndSecs;
-				object textLine = lyricsLines[currentLine];
-				if (!(textLine is string))
-				{
-					textLine = RuntimeServices.Coerce(textLine, typeof(string));
-				}
-				lineText = (string)textLine;
+				lineText = (string)lyricsLines[currentLine];
 			}
 		}
 		else if (!(songTime <= lineStart))
