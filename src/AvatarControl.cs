@@ -80,8 +80,8 @@ public class AvatarControl : MonoBehaviour
 
     public virtual void getFrame(object aniName)
     {
-        float aniTotal = ((Animation) avatar.GetComponent(typeof(Animation))).animation[(string) aniName].length;
-        float aniTime = ((Animation) avatar.GetComponent(typeof(Animation))).animation[(string) aniName].time;
+        float aniTotal = avatar.animation[(string) aniName].length;
+        float aniTime = avatar.animation[(string) aniName].time;
         // Drops whole loops so the frame stays inside one cycle; at 25 fps a time of 2.5 s in a 2
         // s clip gives frame 12.
         float aniLoop = Mathf.Floor(aniTime / aniTotal);

@@ -120,9 +120,9 @@ public class AvatarFace : MonoBehaviour
             {
                 if(UnityEngine.Random.value < 0.3f)
                 {
-                    // Float overloads give angles in -25..25 and -100..-75; eyes return to centre
-                    // with 70% chance per check.
-                    eyeTarget = new Vector3((float) UnityEngine.Random.Range(-25,25), 0, (float) UnityEngine.Random.Range(-75,-100));
+                    // Int overloads give whole degrees in -25..24 and -100..-75; eyes return to
+                    // centre with 70% chance per check.
+                    eyeTarget = new Vector3(UnityEngine.Random.Range(-25,25), 0, UnityEngine.Random.Range(-75,-100));
                     lookAt = true;
                 }
             }

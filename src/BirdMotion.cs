@@ -46,9 +46,8 @@ public class BirdMotion : MonoBehaviour
             // A sine arch lifts the bird up to flightTop at mid-flight and back to the target
             // height on arrival.
             waydone = Mathf.Sin(fraction * Mathf.PI);
-            float mytry = Mathf.Lerp(startY, endY, fraction) + waydone * flightTop;
             Vector3 position = transform.position;
-            position.y = mytry;
+            position.y = Mathf.Lerp(startY, endY, fraction) + waydone * flightTop;
             transform.position = position;
 
             transform.LookAt(endSpot);
@@ -77,14 +76,9 @@ public class BirdMotion : MonoBehaviour
         target = (Transform) targets[randomSpot];
 
         // Lands up to the spot's scale away from it on x and z; the shared spot object stays put.
-        float targetX = target.position.x + UnityEngine.Random.Range(-target.localScale.x, target.localScale.x);
         Vector3 targetPosition = target.position;
-        targetPosition.x = targetX;
-        endSpot = targetPosition;
-
-        float targetZ = target.position.z + UnityEngine.Random.Range(-target.localScale.z, target.localScale.z);
-        targetPosition = endSpot;
-        targetPosition.z = targetZ;
+        targetPosition.x += UnityEngine.Random.Range(-target.localScale.x, target.localScale.x);
+        targetPosition.z += UnityEngine.Random.Range(-target.localScale.z, target.localScale.z);
         endSpot = targetPosition;
 
         startY = transform.position.y;

@@ -25,7 +25,7 @@ public class Clock : MonoBehaviour{
             chimecount = 0;
 		}
 		if(minutes!=previousminutes){
-			quarter = (minutes==15 || minutes==30 || minutes==45)?true:false;
+			quarter = minutes==15 || minutes==30 || minutes==45;
 			if(quarter) chime = true;
 		}
         if (chime) {
@@ -54,12 +54,12 @@ public class Clock : MonoBehaviour{
 		date = System.DateTime.Now;
 		date = date.AddMinutes(minuteOffset);
 		
-		hours = (int)date.Hour;
+		hours = date.Hour;
 		// Maps 13-23 to 1-11 and midnight to 12, so the hour count is never zero.
 		if(hours > 12) hours -= 12;
 		if(hours == 0) hours = 12;
-		minutes = (int)date.Minute;
-		seconds = (int)date.Second;
+		minutes = date.Minute;
+		seconds = date.Second;
 	}
 	
 	public void previousTime(){
@@ -71,10 +71,7 @@ public class Clock : MonoBehaviour{
 	
 	
 	public void showTime(){
-		var h = hours.ToString();
-		var m = minutes.ToString();
-		var s = seconds.ToString();
-		Debug.Log((h + ":" + m + ":" + s));
+		Debug.Log(hours + ":" + minutes + ":" + seconds);
 	}
 	
 	

@@ -33,7 +33,7 @@ public void OnGUI() {
 	var sat = (sitTime > waitTime);
 	// Target alpha is maxAlpha only when sitting and past waitTime, otherwise 0; SmoothDamp eases
 	// toward it over about smoothTime seconds.
-	closeUpAlpha = Mathf.SmoothDamp(closeUpAlpha, System.Convert.ToSingle(sitting)*maxAlpha*(sat ? 1 : 0), ref zVelocity, smoothTime);
+	closeUpAlpha = Mathf.SmoothDamp(closeUpAlpha, sitting*maxAlpha*(sat ? 1 : 0), ref zVelocity, smoothTime);
 	Color guiColor = GUI.color;
 	guiColor.a = closeUpAlpha;
 	GUI.color = guiColor;

@@ -24,7 +24,7 @@ public class CloseUpInWorld : MonoBehaviour {
         var sitTime = GameObject.Find("Avatar").GetComponent<AvatarAnimation>().sitTime;
         var sat = (sitTime > waitTime);
         // Same easing as CloseUp: 0.7 while seated past waitTime, 0 otherwise.
-        closeUpAlpha = Mathf.SmoothDamp(closeUpAlpha, System.Convert.ToSingle(sitting) * maxAlpha * (sat ? 1 : 0), ref zVelocity, smoothTime);
+        closeUpAlpha = Mathf.SmoothDamp(closeUpAlpha, sitting * maxAlpha * (sat ? 1 : 0), ref zVelocity, smoothTime);
         // Any tiny leftover alpha keeps the camera on, so turning it off waits until SmoothDamp
         // reaches exactly 0 or below.
         if (closeUpAlpha > 0) {

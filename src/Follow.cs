@@ -32,10 +32,10 @@ public class Follow : MonoBehaviour {
     }
 
     public void Update() {
-        var trgtZ = target.transform.position.z;
+        var trgtZ = target.position.z;
         var currZ = transform.position.z;
         zoomTime = GameObject.Find("Avatar").GetComponent<AvatarAnimation>().sitTime;
-        sideMotion = Mathf.Abs(target.transform.position.x);
+        sideMotion = Mathf.Abs(target.position.x);
 
         // 0 at z 0 and 1 at z 30; Lerp clamps, so values past 30 use the gate settings.
         pathPosition = trgtZ / 30;

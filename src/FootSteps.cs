@@ -70,8 +70,8 @@ public class FootSteps : MonoBehaviour {
     /// Frame within the current loop at 25 fps: time 2.3 s in a 1 s clip gives loop 2 and frame 7.
     /// </summary>
     public void getFrame(object aniName) {
-        var aniLength = avatar.GetComponent("Animation").animation[(string)aniName].length;
-        var aniTime = avatar.GetComponent("Animation").animation[(string)aniName].time;
+        var aniLength = avatar.animation[(string)aniName].length;
+        var aniTime = avatar.animation[(string)aniName].time;
         var aniLoop = Mathf.Floor(aniTime / aniLength);
         aniFrame = (int)Mathf.Floor((aniTime - aniLoop * aniLength) * 25);
     }

@@ -15,6 +15,6 @@ public class FullScreenMainCam : MonoBehaviour
 	{
 		// Draws the texture at 60% of its width and full height from the top-left corner; a null
 		// texture throws here on every GUI pass.
-		GUI.Box(new Rect(0, 0, fullScreenTexture.width * 0.6f, (float)fullScreenTexture.height), fullScreenTexture, totStyle);
+		GUI.Box(new Rect(0, 0, fullScreenTexture.width * 0.6f, fullScreenTexture.height), fullScreenTexture, totStyle);
 	}
 }

@@ -47,7 +47,7 @@ public class GraveSpotting : MonoBehaviour
 				{
 					// Fading out only begins once the alpha has climbed within 0.01 of the max, so
 					// a picture is never cut off half-way in.
-					if (showPicture == 1 && !(closeUpAlpha <= maxAlpha - 0.01f))
+					if (showPicture == 1 && closeUpAlpha > maxAlpha - 0.01f)
 					{
 						showPicture = 0;
 					}

@@ -71,9 +71,8 @@ public class Instructions : MonoBehaviour
 		}
 		// GUI.color is set every pass, so this alpha also tints any GUI drawn after this script in
 		// the same pass.
-		float alpha = guiAlpha;
 		Color guiColor = GUI.color;
-		guiColor.a = alpha;
+		guiColor.a = guiAlpha;
 		GUI.color = guiColor;
 		if (0 < guiAlpha)
 		{

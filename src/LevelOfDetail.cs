@@ -40,7 +40,7 @@ public class LevelOfDetail : MonoBehaviour
 			{
 				// Hides a child more than 20 units behind the camera on z; children ahead of it or
 				// within 20 stay shown.
-				if (!(cameraZ - go.position.z <= 20))
+				if (cameraZ - go.position.z > 20)
 				{
 					mesh.renderer.enabled = false;
 					continue;

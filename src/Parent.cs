@@ -42,7 +42,7 @@ public class Parent : MonoBehaviour
 		{
 			// Offsets are subtracted, so a positive zOffset places this object behind the parent
 			// on z.
-			transform.position = myParent.transform.position - new Vector3(xOffset, yOffset, zOffset);
+			transform.position = myParent.position - new Vector3(xOffset, yOffset, zOffset);
 		}
 	}
 }

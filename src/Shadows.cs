@@ -14,8 +14,8 @@ public class Shadows : MonoBehaviour
 		for (int i = 0; i < renderers.Length; i++)
 		{
 			Renderer r = (Renderer)renderers[i];
-			r.renderer.castShadows = false;
-			r.renderer.receiveShadows = false;
+			r.castShadows = false;
+			r.receiveShadows = false;
 		}
 		// Searches the whole scene, not only children of this object.
 		GameObject[] tempRecShadow = GameObject.FindGameObjectsWithTag("receive shadows");

@@ -41,11 +41,11 @@ public class Sounds : MonoBehaviour
 	{
 		float targetMaxSXvolume;
 		float smoothTime;
-		if (song.audio.isPlaying)
+		if (song.isPlaying)
 		{
 			// While the song plays, effects dip as the song gets louder but never below 0.2; song
 			// volume 0.9 gives 0.2, 0.5 gives 0.5.
-			targetMaxSXvolume = Mathf.Clamp(1 - song.audio.volume, 0.2f, 1);
+			targetMaxSXvolume = Mathf.Clamp(1 - song.volume, 0.2f, 1);
 			smoothTime = 1.0f;
 		}
 		else
@@ -74,7 +74,7 @@ public class Sounds : MonoBehaviour
 			windTime = 0;
 		}
 		// Near the centre, centerLevel is subtracted, so the wind is silenced there.
-		float windDamp = Mathf.Clamp01(((inside * 0.2f + windRandom) * maxSXvolume - centerLevel));
+		float windDamp = Mathf.Clamp01((inside * 0.2f + windRandom) * maxSXvolume - centerLevel);
 		AmbienceWind.volume = Mathf.SmoothDamp(AmbienceWind.volume, windDamp, ref windVelocity, 1.0f);
 	}
 }

@@ -45,14 +45,14 @@ public class SoundsInSpace : MonoBehaviour
 		{
 			if (Random.value < probability)
 			{
-				float num = Random.Range(0, sounds.length);
-				object sound = sounds[(int)num];
+				int soundIndex = Random.Range(0, sounds.length);
+				object sound = sounds[soundIndex];
 				Vector3 randomPos = centerPos.position + Random.insideUnitSphere * spaceRadius;
 				// Only the z gap to the avatar counts; at silentDistance 20, a gap of 5 gives a
 				// factor of 0.75 and 20 or more gives silence.
 				float distance = Mathf.Abs(avatar.position.z - centerPos.position.z);
 				distanceFactor = Mathf.Clamp01((silentDistance - distance) / silentDistance);
-				if (!(distanceFactor <= 0))
+				if (distanceFactor > 0)
 				{
 					// The clip plays at a random point within spaceRadius of this object, not at
 					// the avatar.

@@ -39,18 +39,14 @@ public class Subtitles : MonoBehaviour
 		lyrics = subtitles[languageID];
 		// Lines are split on newline only, so a trailing carriage return stays on each line's
 		// text.
-		lyricsLines = (Array)lyrics.text.Split(new char[] { "\n"[0] });
-		lyricsTimes = (Array)lyricsTime.text.Split(new char[] { "\n"[0] });
+		lyricsLines = (Array)lyrics.text.Split(new char[] { '\n' });
+		lyricsTimes = (Array)lyricsTime.text.Split(new char[] { '\n' });
 		// For language 1 the shadow text is nudged 0.001 up and right.
 		if (languageID == 1)
 		{
-			float shiftedX = subtitlesUnder.transform.position.x + 0.001f;
 			Vector3 underPosition = subtitlesUnder.transform.position;
-			underPosition.x = shiftedX;
-			subtitlesUnder.transform.position = underPosition;
-			float shiftedY = subtitlesUnder.transform.position.y + 0.001f;
-			underPosition = subtitlesUnder.transform.position;
-			underPosition.y = shiftedY;
+			underPosition.x += 0.001f;
+			underPosition.y += 0.001f;
 			subtitlesUnder.transform.position = underPosition;
 		}
 		// Subtracting 1 lets currentLine step through indexes 0 to length-1, assuming no empty
@@ -84,14 +80,14 @@ public class Subtitles : MonoBehaviour
 		}
 		// Before songStart nothing shows, and lineEnd 1 means the first line loads once the song
 		// passes 1 second.
-		if (!(songTime >= songStart))
+		if (songTime < songStart)
 		{
 			currentLine = -1;
 			theLine = string.Empty;
 			lineStart = 0;
 			lineEnd = 1;
 		}
-		else if (!(songTime <= lineEnd))
+		else if (songTime > lineEnd)
 		{
 			theLine = string.Empty;
 			// After the last line the text stays blank.
@@ -99,14 +95,14 @@ public class Subtitles : MonoBehaviour
 			{
 				currentLine++;
 				thisFullLine = (string)lyricsTimes[currentLine];
-				string[] lineArray = thisFullLine.Split(new char[] { "\t"[0] });
-				string[] timeStampStartArray = lineArray[0].Split(new char[] { ":"[0] });
+				string[] lineArray = thisFullLine.Split(new char[] { '\t' });
+				string[] timeStampStartArray = lineArray[0].Split(new char[] { ':' });
 				int timeStampStartMins = UnityBuiltins.parseInt(timeStampStartArray[0]);
 				// The part after the colon counts tenths of a second: "1:25" gives 60 + 2.5 = 62.5
 				// seconds.
 				float timeStampStartSecs = 0.1f * UnityBuiltins.parseInt(timeStampStartArray[1]);
 				lineStart = timeStampStartMins * 60 + timeStampStartSecs;
-				string[] timeStampEndArray = lineArray[1].Split(new char[] { ":"[0] });
+				string[] timeStampEndArray = lineArray[1].Split(new char[] { ':' });
 				// Start minutes use parseInt but end minutes use parseFloat; both expect whole
 				// minutes.
 				float timeStampEndMins = UnityBuiltins.parseFloat(timeStampEndArray[0]);
@@ -115,7 +111,7 @@ public class Subtitles : MonoBehaviour
 				lineText = (string)lyricsLines[currentLine];
 			}
 		}
-		else if (!(songTime <= lineStart))
+		else if (songTime > lineStart)
 		{
 			theLine = lineText;
 		}

@@ -44,7 +44,7 @@ public class Wind : MonoBehaviour
             times[i] = (float)times[i] + Time.deltaTime * (float)speeds[i];
             // The fixed 270 degree X tilt is kept; only Z sways, by up to plus or minus that
             // tree's strength in degrees.
-            var tree = trees[i] as Transform; tree.rotation = Quaternion.Euler(270, 0, Mathf.Sin((float)times[i]) * (float)strengths[i]);
+            ((Transform)trees[i]).rotation = Quaternion.Euler(270, 0, Mathf.Sin((float)times[i]) * (float)strengths[i]);
         }
     }
 }
