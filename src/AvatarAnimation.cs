@@ -159,10 +159,10 @@ public class AvatarAnimation : MonoBehaviour
                 else
                 {
                     //	or if walk has been started very late
-                    var s = GameObject.Find("Sounds").GetComponent<FootSteps>().aniFrame;
+                    var walkFrame = GameObject.Find("Sounds").GetComponent<FootSteps>().aniFrame;
                     // aniFrame comes from the footstep component; past frame 30 the walk counts as
                     // started late and a new style is chosen.
-                    if(s > 30)
+                    if(walkFrame > 30)
                     {
                         //	then choose a new current walking animation
                         if(debugLog) Debug.Log("new anim");

@@ -50,8 +50,8 @@ public class AvatarControl : MonoBehaviour
             //	slower when not pressing down the arrow
             bool isWalking = Input.GetAxis("Vertical") != 0;
             //	slower while rotating thre feet
-            bool hasRotated = aniFrame > 20 && aniFrame < 70;
-            if(isWalking || hasRotated)
+            bool isRotating = aniFrame > 20 && aniFrame < 70;
+            if(isWalking || isRotating)
             {
                 float walkRotFactor;
                 // Turning while walking runs at half rate.
@@ -65,8 +65,8 @@ public class AvatarControl : MonoBehaviour
         if(sitting == 0)
         {
             //	change speed with different animations
-            int s = GameObject.Find("Avatar").GetComponent<AvatarAnimation>().currentWalkNum;
-            walkSpeed = (float) walkSpeeds[s];
+            int walkNum = GameObject.Find("Avatar").GetComponent<AvatarAnimation>().currentWalkNum;
+            walkSpeed = (float) walkSpeeds[walkNum];
 
             Vector3 direction = transform.TransformDirection(Vector3.forward);
             // walkSpeed is negative, so forward input moves along -forward.

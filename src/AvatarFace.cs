@@ -127,10 +127,10 @@ public class AvatarFace : MonoBehaviour
                 }
             }
         }
-        float blinkSmooth = 5f;
+        float lookSmooth = 5f;
 
         // Lerping with deltaTime*5 closes about 8% of the gap per frame at 60 fps.
-        eyeRot = Vector3.Lerp(eyeRot, eyeTarget, Time.deltaTime * blinkSmooth);
+        eyeRot = Vector3.Lerp(eyeRot, eyeTarget, Time.deltaTime * lookSmooth);
         leftEye.localEulerAngles = eyeRot;
         rightEye.localEulerAngles = eyeRot;
     }

@@ -14,9 +14,9 @@ public class CameraOverlay : MonoBehaviour
         transform.position = mainCamera.ViewportToWorldPoint(new Vector3(0.5f, 0.5f, mainCamera.nearClipPlane)) + new Vector3(0, 0, -0.01f);
 
         // Size ---
-        Vector3 myCliP = mainCamera.ViewportToWorldPoint(new Vector3(0, 0, mainCamera.nearClipPlane));
+        Vector3 clipCorner = mainCamera.ViewportToWorldPoint(new Vector3(0, 0, mainCamera.nearClipPlane));
         // Half the view's width at the near plane: the bottom-left corner's x less the centre's.
-        myWidth = (myCliP.x - transform.position.x) * sizeFactor;
+        myWidth = (clipCorner.x - transform.position.x) * sizeFactor;
         transform.localScale = new Vector3(myWidth, myWidth, myWidth);
 
         // Rotation ---

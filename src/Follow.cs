@@ -54,12 +54,12 @@ public class Follow : MonoBehaviour {
             zoomOut = 0;
         }
 
-        var distX = trgtZ + zDistance + zoomOut; // Damp from current minus target plus wanted distance
-        var newX = Mathf.SmoothDamp(currZ, distX, ref zVelocity, smoothTime);
+        var wantedZ = trgtZ + zDistance + zoomOut; // Damp from current minus target plus wanted distance
+        var newZ = Mathf.SmoothDamp(currZ, wantedZ, ref zVelocity, smoothTime);
 
         Vector3 position = transform.position;
         // Camera z is capped at 42 whatever the damped target.
-        position.z = Mathf.Min(42, newX);
+        position.z = Mathf.Min(42, newZ);
         position.y = cameraPos.y;
         transform.position = position;
         transform.rotation = Quaternion.Euler(Mathf.Lerp(chapelRotation, gateRotation, pathPosition), 180, 0);

@@ -32,7 +32,7 @@ public class LevelOfDetail : MonoBehaviour
 		// Meshes and transforms are paired by index: each transform is its mesh filter's own.
 		for (childEnumerator = childTransforms.GetEnumerator(); childEnumerator.MoveNext(); numberOfChildren++)
 		{
-			Transform go = (Transform)childEnumerator.Current;
+			Transform childTransform = (Transform)childEnumerator.Current;
 			mesh = (MeshFilter)childMeshes[numberOfChildren];
 			// Objects tagged to receive shadows are never culled.
 			alwaysVisible = mesh.CompareTag("receive shadows");
@@ -40,7 +40,7 @@ public class LevelOfDetail : MonoBehaviour
 			{
 				// Hides a child more than 20 units behind the camera on z; children ahead of it or
 				// within 20 stay shown.
-				if (cameraZ - go.position.z > 20)
+				if (cameraZ - childTransform.position.z > 20)
 				{
 					mesh.renderer.enabled = false;
 					continue;

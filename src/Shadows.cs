@@ -18,10 +18,10 @@ public class Shadows : MonoBehaviour
 			r.receiveShadows = false;
 		}
 		// Searches the whole scene, not only children of this object.
-		GameObject[] tempRecShadow = GameObject.FindGameObjectsWithTag("receive shadows");
-		for (int i = 0; i < tempRecShadow.Length; i++)
+		GameObject[] shadowReceivers = GameObject.FindGameObjectsWithTag("receive shadows");
+		for (int i = 0; i < shadowReceivers.Length; i++)
 		{
-			GameObject mesh = tempRecShadow[i];
+			GameObject mesh = shadowReceivers[i];
 			mesh.renderer.receiveShadows = true;
 		}
 	}

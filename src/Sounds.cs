@@ -74,7 +74,7 @@ public class Sounds : MonoBehaviour
 			windTime = 0;
 		}
 		// Near the centre, centerLevel is subtracted, so the wind is silenced there.
-		float windDamp = Mathf.Clamp01((inside * 0.2f + windRandom) * maxSXvolume - centerLevel);
-		AmbienceWind.volume = Mathf.SmoothDamp(AmbienceWind.volume, windDamp, ref windVelocity, 1.0f);
+		float wind = Mathf.Clamp01((inside * 0.2f + windRandom) * maxSXvolume - centerLevel);
+		AmbienceWind.volume = Mathf.SmoothDamp(AmbienceWind.volume, wind, ref windVelocity, 1.0f);
 	}
 }
